@@ -1,0 +1,23 @@
+namespace DalneTec.SST.Common
+{
+	#region using directives
+	using System;
+	using System.Xml;
+	using System.Xml.Serialization;
+	using System.CodeDom.Compiler;
+	#endregion
+
+	
+	/// <summary>
+    /// Data Log File full action type
+    /// </summary>
+	[GeneratedCode(@"System.Xml", @"4.0.30319.18060")]
+	[Serializable()]
+	public enum LogFullActionType
+	{
+		
+		[XmlEnum(@"Archive")]Archive,
+		
+		[XmlEnum(@"Overwrite")]Overwrite
+	}
+}

@@ -1,0 +1,21 @@
+namespace DalneTec.SST.Common
+{
+	#region using directives
+	using System;
+	using System.Xml;
+	using System.Xml.Serialization;
+	using System.CodeDom.Compiler;
+	#endregion
+
+	
+	/// <summary>
+    /// Log mode type
+    /// </summary>
+	[GeneratedCode(@"System.Xml", @"4.0.30319.18060")]
+	[Serializable()]
+	public enum LoggingModeType
+	{
+		
+		[XmlEnum(@"Continuous")]Continuous
+	}
+}

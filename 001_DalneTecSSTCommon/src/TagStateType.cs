@@ -1,0 +1,25 @@
+namespace DalneTec.SST.Common
+{
+	#region using directives
+	using System;
+	using System.Xml;
+	using System.Xml.Serialization;
+	using System.CodeDom.Compiler;
+	#endregion
+
+	
+	/// <summary>
+    /// Tag state type
+    /// </summary>
+	[GeneratedCode(@"System.Xml", @"4.0.30319.18060")]
+	[Serializable()]
+	public enum TagStateType
+	{
+		
+		[XmlEnum(@"Good")]Good,
+		
+		[XmlEnum(@"Bad")]Bad,
+		
+		[XmlEnum(@"Unknown")]Unknown
+	}
+}
