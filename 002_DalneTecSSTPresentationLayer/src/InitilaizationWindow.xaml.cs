@@ -10,7 +10,6 @@ using System.Windows.Media.Animation;
 using DalneTec.SST.Common.Settings;
 using DalneTec.SST.Common;
 using DalneTec.SST.PresentationLayer.Resources;
-using DalneTec.SST.PresentationLayer.UserAccess;
 using System.Windows.Media.Effects;
 using Telerik.Windows.Controls;
 

@@ -5,6 +5,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DalneTec.SST.PresentationLayer.Resources;
+using Settings = DalneTec.SST.Common.Settings;
 
 namespace DalneTec.SST.PresentationLayer
 {

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Win32;
 using DalneTec.SST.Common;
-using DalneTec.SST.PresentationLayer.UserAccess;
 using DalneTec.SST.Common.Settings;
 
 namespace DalneTec.SST.PresentationLayer

@@ -22,6 +22,7 @@ namespace DalneTec.SST.PresentationLayer
     using DalneTec.SST.PresentationLayer.Common.Resources;
     using DalneTec.SST.PresentationLayer.Common;
     using DalneTec.SST.PresentationLayer.Resources;
+    using Settings = DalneTec.SST.Common.Settings;
 
     /// <summary>
     /// Represents the object of the class RunTimeViewModel which stores global information
@@ -634,7 +635,7 @@ namespace DalneTec.SST.PresentationLayer
             set
             {
                 this._isTrialExpired = value;
-                Settings.IsTrialExpired = this._isTrialExpired;
+                Settings.SolutionConfig.IsTrialExpired = this._isTrialExpired;
                 this.OnPropertyChanged("IsTrialExpired");
             }
         }
@@ -1646,7 +1647,7 @@ namespace DalneTec.SST.PresentationLayer
                             tagLoggingConfig.LogEnabled = false;
                             tagLoggingConfig.LoggingMode = PresentationLayerCommonStrings.Continuous;
                             tagLoggingConfig.TagName = newDeviceConfig.DeviceName + "_" + tag.TagName;
-                            LogTagStatusTypeEnum statusType;
+                            LogTagStatusType statusType;
                             Enum.TryParse(tag.Status.ToString(), out statusType);
                             tagLoggingConfig.TagStatus = statusType.ToString();
 
@@ -1718,7 +1719,7 @@ namespace DalneTec.SST.PresentationLayer
             if (File.Exists(DataConfigurationPath))
             {
                 SystemLoggingVisibleConfiguration = new SystemLoggingConfigurationType();
-                SystemLoggingVisibleConfiguration = SystemLoggingConfigurationType.LoadFromXML(DataConfigurationPath);
+                SystemLoggingVisibleConfiguration = SystemLoggingConfigurationType.LoadFromFile(DataConfigurationPath);
             }
         }
 

@@ -4149,7 +4149,7 @@ namespace DalneTec.SST.PresentationLayer
                 return;
             }
             // The logging configuration is reloaded from its file each time the logger opens.
-            _viewModelDataLogger.SystemLoggingConfiguration = SystemLoggingConfigurationType.LoadFromXML(_viewModel.DataConfigurationPath);
+            _viewModelDataLogger.SystemLoggingConfiguration = SystemLoggingConfigurationType.LoadFromFile(_viewModel.DataConfigurationPath);
             _viewModelDataLogger.IsDesignMode = false;
             _viewModelDataLogger.SolutionResourceDictionary = _solutionResourceDictionary;
             _viewModelDataLogger.DataConfigPath = _viewModel.DataConfigurationPath;

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using DalneTec.SST.Common;
-using DalneTec.SST.License;
 using DalneTec.SST.PresentationLayer.Common;
 using DalneTec.SST.PresentationLayer.Resources;
 using Microsoft.Win32;
