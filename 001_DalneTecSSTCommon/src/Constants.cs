@@ -120,6 +120,7 @@ namespace DalneTec.SST.Common
         public const string XmlPath = @"\XML";
 
         public const string SystemStateServerIP = "127.0.0.1:9871";
+        public const string TagServerIP = "127.0.0.1:9870";
         #endregion App Settings
         #region Exception Messages
 
