@@ -20,11 +20,6 @@ namespace DalneTec.SST.Common
 		
 		[XmlEnum(@"Tag")]Tag,
 		
-		[XmlEnum(@"MultiBind")]MultiBind,
-		
-		/// <summary>
-		/// AddViewWindow's name for MultiBind (the BoundTags list); XmlSerializer writes it as MultiBind.
-		/// </summary>
-		[XmlIgnore]List = MultiBind
+		[XmlEnum(@"MultiBind")]MultiBind
 	}
 }

@@ -149,19 +149,6 @@ namespace DalneTec.SST.Common {
             }
         }
 
-        /// <summary>
-        /// The selection flag under the name AddViewWindow reads: the same flag as IsSelect.
-        /// </summary>
-        [System.Xml.Serialization.XmlIgnoreAttribute()]
-        public bool IsEnable {
-            get {
-                return this.IsSelect;
-            }
-            set {
-                this.IsSelect = value;
-            }
-        }
-
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public bool LoggingVisible {
             get {

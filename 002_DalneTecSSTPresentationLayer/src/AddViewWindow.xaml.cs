@@ -117,7 +117,7 @@ namespace DalneTec.SST.PresentationLayer
                 {
                     foreach (var t in deviceTag.Tag)
                     {
-                        if (t.IsEnable)
+                        if (t.IsSelect)
                         {
                             tagExists = true;
                             tag = t;
@@ -136,7 +136,7 @@ namespace DalneTec.SST.PresentationLayer
                 }
                 this._viewModel.BoundTag = tag;
             }
-            else if (this._viewModel.SelectedControlType.Binding == BindingType.List)
+            else if (this._viewModel.SelectedControlType.Binding == BindingType.MultiBind)
             {
                 if (this._viewModel.BoundTags.Count < 1)
                 {
