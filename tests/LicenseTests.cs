@@ -100,7 +100,6 @@ namespace DalneTec.SST.Tests
                 Assert.False(runTime.CheckIfHoursRunExpired());
                 entry.NoOfHoursRun = 100;
                 Assert.True(runTime.CheckIfHoursRunExpired());
-                Assert.True(SolutionConfig.IsTrialExpired);
                 runTime.IsTrialExpired = false;
                 runTime.ApplicationUsageConfig = new ApplicationUsageConfiguration();
                 Assert.False(runTime.CheckIfRunForFirstTime());

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
+using DalneTec.SST.Common;
 using DalneTec.SST.DataLayer;
 using TagServerModule;
 using Xunit;
@@ -125,9 +126,14 @@ namespace DalneTec.SST.Tests
         }
 
         [Fact]
-        public void InitializeIsFalseWithoutTagServer()
+        public void WithoutTagServerInitializeIsFalseAndTheRuntimeRunsOnWithoutTags()
         {
-            Assert.False(new TagObserver().Initialize("Observer"));
+            TagObserver observer = new TagObserver();
+            Assert.False(observer.Initialize("Observer"));
+
+            // What RunTimeWindow still does after a failed Initialize: device lists and commands.
+            Assert.Empty(DeviceInformationList.FromString(observer.RegisterForTag("DLCDIL")));
+            observer.WriteTagValue("DLCmd", "CDIL");
         }
     }
 }

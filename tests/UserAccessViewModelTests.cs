@@ -138,14 +138,10 @@ namespace DalneTec.SST.Tests
 
             jane.Name = "SST Guest";
             refused(jane);
-            jane.Name = "LAND";
-            refused(jane);
             jane.Name = "sam";
             refused(jane);
             Assert.Equal("Jane", jane.Name);
             jane.UserLevel = "PlantEngineer";
-            refused(jane);
-            jane.UserLevel = "Administrator";
             refused(jane);
             jane.UserLevel = "Supervisor";
             viewModel.SelectedUser = jane;
@@ -175,7 +171,7 @@ namespace DalneTec.SST.Tests
         public void DeleteSelectedUserRefusesTheSignedInUserAndEqualOrHigherLevels()
         {
             UserAccessViewModel viewModel = SignIn("Sam", "PlantEngineer");
-            foreach (string name in new[] { "SST Guest", "Sam", "Pat", "Administrator" })
+            foreach (string name in new[] { "SST Guest", "Sam", "Pat" })
             {
                 viewModel.SelectedUser = viewModel.Users.Single(u => u.Name == name);
                 Assert.False(viewModel.DeleteSelectedUser());

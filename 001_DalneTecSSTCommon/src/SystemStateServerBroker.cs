@@ -43,11 +43,10 @@ namespace DalneTec.SST.Common
 
         /// <summary>
         /// Asks each initialized client, the last initialized first, to uninitialize and waits up to
-        /// timeout for its Uninitialized. True when all answered.
+        /// timeout for its Uninitialized.
         /// </summary>
-        public bool UninitializeClients(TimeSpan timeout)
+        public void UninitializeClients(TimeSpan timeout)
         {
-            bool allAnswered = true;
             List<ISystemStateServerCallback> clients;
             lock (_clients)
             {
@@ -61,15 +60,13 @@ namespace DalneTec.SST.Common
                 try
                 {
                     client.Uninitialize();
-                    allAnswered &= _clientUninitializationCompletedEvent.WaitOne(timeout);
+                    _clientUninitializationCompletedEvent.WaitOne(timeout);
                 }
                 catch (CommunicationException)
                 {
                     // The client is gone.
-                    allAnswered = false;
                 }
             }
-            return allAnswered;
         }
 
         public void Initialized(string clientName)

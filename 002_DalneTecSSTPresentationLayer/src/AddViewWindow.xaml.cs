@@ -111,7 +111,7 @@ namespace DalneTec.SST.PresentationLayer
             {
                 bool tagExists = false;
                 TagType tag = null;
-                // Only the first enabled tag across the filtered devices is taken; the nested loop
+                // Only the first selected tag across the filtered devices is taken; the nested loop
                 // stops as soon as one is found.
                 foreach (var deviceTag in this._viewModel.FilteredTagsForBinding)
                 {

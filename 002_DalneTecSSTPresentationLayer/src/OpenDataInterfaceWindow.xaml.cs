@@ -10,11 +10,10 @@ namespace DalneTec.SST.PresentationLayer
         private RunTimeViewModel _viewModel;
 
         /// <summary>
-        /// Gets or sets the view model.
+        /// Sets the view model.
         /// </summary>
         public RunTimeViewModel ViewModel
         {
-            get { return _viewModel; }
             set
             {
                 _viewModel = value;

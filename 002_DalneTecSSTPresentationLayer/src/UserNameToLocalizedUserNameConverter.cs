@@ -7,7 +7,7 @@ namespace DalneTec.SST.PresentationLayer
 {
 	/// <summary>
 	/// Shows the reserved guest account under its translated name; every other user name passes
-	/// through unchanged both ways.
+	/// through unchanged.
 	/// </summary>
 	public class UserNameToLocalizedUserNameConverter : IValueConverter
 	{
@@ -21,11 +21,7 @@ namespace DalneTec.SST.PresentationLayer
 		}
 		public object ConvertBack( object value, Type targetType, object parameter, CultureInfo culture )
 		{
-			var uil = value as string;
-
-			if( uil == SolutionRunTimeStrings.UserLevel_Guest ) return "SST Guest";
-
-			return uil;
+			throw new NotImplementedException();
 		}
 	}
 }

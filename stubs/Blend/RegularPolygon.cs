@@ -12,23 +12,14 @@ namespace Microsoft.Expression.Shapes
 {
     public class RegularPolygon : Shape
     {
-        public static readonly DependencyProperty PointCountProperty = DependencyProperty.Register("PointCount", typeof(double), typeof(RegularPolygon),
-            new FrameworkPropertyMetadata(6.0, FrameworkPropertyMetadataOptions.AffectsRender));
-
-        /// <summary>
-        /// Number of corners (at least 3).
-        /// </summary>
-        public double PointCount
-        {
-            get { return (double)GetValue(PointCountProperty); }
-            set { SetValue(PointCountProperty, value); }
-        }
+        // Number of corners.
+        private const int PointCount = 6;
 
         protected override Geometry DefiningGeometry
         {
             get
             {
-                int count = Math.Max(3, (int)Math.Round(PointCount));
+                int count = PointCount;
                 double half = StrokeThickness / 2;
                 double rx = Math.Max(0, ActualWidth / 2 - half);
                 double ry = Math.Max(0, ActualHeight / 2 - half);

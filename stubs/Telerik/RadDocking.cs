@@ -143,8 +143,8 @@ namespace Telerik.Windows.Controls
         /// <summary>
         /// Fills the pane groups, in order, with the panes of a saved layout. A pane whose
         /// SerializationTag is already in the docking is moved there; the others are created.
-        /// Panes of the docking that the layout does not name are removed. Groups the docking
-        /// lacks are created in a new split container.
+        /// Panes of the docking that the layout does not name are removed, and so are groups the
+        /// docking lacks.
         /// </summary>
         public void LoadLayout(Stream source)
         {
@@ -159,24 +159,10 @@ namespace Telerik.Windows.Controls
             }
 
             List<RadPaneGroup> groups = Groups.ToList();
-            RadSplitContainer newContainer = null;
             int groupIndex = 0;
-            foreach (XElement groupElement in root.Descendants("RadPaneGroup"))
+            foreach (XElement groupElement in root.Descendants("RadPaneGroup").Take(groups.Count))
             {
-                RadPaneGroup group;
-                if (groupIndex < groups.Count)
-                    group = groups[groupIndex];
-                else
-                {
-                    if (newContainer == null)
-                    {
-                        newContainer = new RadSplitContainer();
-                        Items.Add(newContainer);
-                    }
-                    group = new RadPaneGroup();
-                    newContainer.Items.Add(group);
-                }
-                groupIndex++;
+                RadPaneGroup group = groups[groupIndex++];
 
                 foreach (XElement paneElement in groupElement.Descendants().Where(element => element.Name.LocalName.EndsWith("Pane")))
                 {
@@ -255,7 +241,7 @@ namespace Telerik.Windows.Controls
 
     /// <summary>
     /// The panes as tabs under a title bar for the selected pane: its Title in its TitleTemplate,
-    /// a pin toggle (an unpinned pane shows only its tab), a float button and a close button.
+    /// a pin toggle (an unpinned pane shows only its tab) and a close button.
     /// A group without panes is collapsed.
     /// </summary>
     public class RadPaneGroup : TabControl
@@ -266,7 +252,6 @@ namespace Telerik.Windows.Controls
             "<DockPanel>" +
             "<DockPanel DockPanel.Dock='Top' Background='LightGray'>" +
             "<Button Name='PART_Close' DockPanel.Dock='Right' Content='X' Width='20' />" +
-            "<Button Name='PART_Float' DockPanel.Dock='Right' Content='^' Width='20' />" +
             "<ToggleButton DockPanel.Dock='Right' Content='Pin' IsChecked='{Binding SelectedItem.IsPinned, RelativeSource={RelativeSource TemplatedParent}}' />" +
             "<ContentPresenter Margin='4,2' VerticalAlignment='Center' Content='{Binding SelectedItem.Title, RelativeSource={RelativeSource TemplatedParent}}'" +
             " ContentTemplate='{Binding SelectedItem.TitleTemplate, RelativeSource={RelativeSource TemplatedParent}}' />" +
@@ -305,12 +290,6 @@ namespace Telerik.Windows.Controls
                 RadDocking docking = RadDocking.FindDocking(this);
                 if (pane != null && (docking == null || docking.ClosePane(pane)))
                     pane.RemoveFromParent();
-            };
-            ((Button)GetTemplateChild("PART_Float")).Click += delegate
-            {
-                RadPane pane = SelectedItem as RadPane;
-                if (pane != null)
-                    pane.MakeFloatingDockable();
             };
         }
 
@@ -474,12 +453,11 @@ namespace Telerik.Windows.Controls.Docking
     public static class DockingLogicalTreeHelper
     {
         /// <summary>
-        /// The ToolWindow of a floating pane, or the ToolWindow holding the element; null otherwise.
+        /// The ToolWindow of a floating pane; null otherwise.
         /// </summary>
         public static ToolWindow GetParentToolWindow(DependencyObject element)
         {
-            RadPane pane = element as RadPane;
-            return pane != null ? pane.ToolWindow : Window.GetWindow(element) as ToolWindow;
+            return ((RadPane)element).ToolWindow;
         }
     }
 }

@@ -46,15 +46,24 @@ namespace DalneTec.SST.DataLayer
             // .NET reports a missing server as a CommunicationException, Mono as a SocketException.
             catch (CommunicationException)
             {
-                _tcpFactory.Abort();
+                Abort();
                 return false;
             }
             catch (SocketException)
             {
-                _tcpFactory.Abort();
+                Abort();
                 return false;
             }
             return true;
+        }
+
+        /// <summary>
+        /// Without a tag server the runtime runs on without tags: reads give null and writes do nothing.
+        /// </summary>
+        private void Abort()
+        {
+            _tcpFactory.Abort();
+            _tagServerProxy = null;
         }
 
         public void Uninitialize()
@@ -98,22 +107,28 @@ namespace DalneTec.SST.DataLayer
         /// </summary>
         public string RegisterForTag(string tagId)
         {
-            return _tagServerProxy.RegisterForTag(tagId);
+            return _tagServerProxy != null ? _tagServerProxy.RegisterForTag(tagId) : null;
         }
 
         public void UnRegisterForTag(string tagId)
         {
-            _tagServerProxy.UnRegisterForTag(tagId);
+            if (_tagServerProxy != null)
+            {
+                _tagServerProxy.UnRegisterForTag(tagId);
+            }
         }
 
         public string ReadTagValue(string tagId)
         {
-            return _tagServerProxy.ReadTagValue(tagId);
+            return _tagServerProxy != null ? _tagServerProxy.ReadTagValue(tagId) : null;
         }
 
         public void WriteTagValue(string tagId, string value)
         {
-            _tagServerProxy.WriteTagValue(tagId, value);
+            if (_tagServerProxy != null)
+            {
+                _tagServerProxy.WriteTagValue(tagId, value);
+            }
         }
 
         public void NotifyTagValue(string tagId, string value)

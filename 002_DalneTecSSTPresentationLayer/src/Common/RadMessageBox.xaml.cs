@@ -23,25 +23,17 @@ namespace DalneTec.SST.PresentationLayer.Common
         }
 
         /// <summary>
-        /// Shows the message modally and returns which button closed the box.
+        /// Shows the message modally.
         /// </summary>
         /// <param name="message">The message.</param>
-        public bool? DisplayDialog(string message)
+        public void DisplayDialog(string message)
         {
             txtMessage.Text = message;
             ShowDialog();
-            return DialogResult;
         }
 
-        private void OkButton_Click(object sender, RoutedEventArgs e)
+        private void Button_Click(object sender, RoutedEventArgs e)
         {
-            DialogResult = true;
-            Close();
-        }
-
-        private void CancelButton_Click(object sender, RoutedEventArgs e)
-        {
-            DialogResult = false;
             Close();
         }
     }
