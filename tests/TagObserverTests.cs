@@ -3,6 +3,8 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
+using System.ServiceModel;
 using System.Threading;
 using DalneTec.SST.Common;
 using DalneTec.SST.DataLayer;
@@ -123,6 +125,16 @@ namespace DalneTec.SST.Tests
             _observers.Remove(reader);
             reader.Uninitialize();
             Assert.Equal(new[] { "Writer" }, ClientNames(writer, 1));
+        }
+
+        [Fact]
+        public void IdleSessionIsNotClosedByAReceiveTimeout()
+        {
+            TagObserver writer, reader;
+            StartServerWithTwoObservers(out writer, out reader);
+            // WCF closes a net.tcp session that receives nothing for its receive timeout.
+            FieldInfo factory = typeof(TagObserver).GetField("_tcpFactory", BindingFlags.NonPublic | BindingFlags.Instance);
+            Assert.Equal(TimeSpan.MaxValue, ((ChannelFactory)factory.GetValue(reader)).Endpoint.Binding.ReceiveTimeout);
         }
 
         [Fact]

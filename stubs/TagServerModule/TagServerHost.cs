@@ -22,7 +22,7 @@ namespace TagServerModule
         public void Start()
         {
             _serviceHost = new ServiceHost(this);
-            _serviceHost.AddServiceEndpoint(typeof(ITagServer), new NetTcpBinding(), Address);
+            _serviceHost.AddServiceEndpoint(typeof(ITagServer), new NetTcpBinding { ReceiveTimeout = TimeSpan.MaxValue }, Address);
             _serviceHost.Open();
         }
 

@@ -26,11 +26,12 @@ namespace DalneTec.SST.DataLayer
         private string _clientTagId;
 
         /// <summary>
-        /// Connects to the tag server; false when it can't be reached.
+        /// Connects to the tag server; false when it can't be reached. The session stays open while
+        /// no values arrive (no receive timeout).
         /// </summary>
         public bool Initialize(string clientName)
         {
-            _tcpFactory = new DuplexChannelFactory<ITagServer>(new InstanceContext(this), new NetTcpBinding(), new EndpointAddress(Constants.UrlStart + Constants.TagServerIP + Constants.ForwardSlash + Constants.TcpServiceEndPoint));
+            _tcpFactory = new DuplexChannelFactory<ITagServer>(new InstanceContext(this), new NetTcpBinding { ReceiveTimeout = TimeSpan.MaxValue }, new EndpointAddress(Constants.UrlStart + Constants.TagServerIP + Constants.ForwardSlash + Constants.TcpServiceEndPoint));
             try
             {
                 _tagServerProxy = _tcpFactory.CreateChannel();
