@@ -34,7 +34,7 @@ namespace DalneTec.SST.Tests
 
         internal static void DeleteExampleSolution()
         {
-            Directory.Delete("C:\\SoftwareSolutionToolkit", true);
+            Directory.Delete(SolutionFolder, true);
         }
 
         [Fact]
