@@ -3969,6 +3969,8 @@ namespace DalneTec.SST.PresentationLayer
             try
             {
                 WINDOWPLACEMENT placement = Properties.Settings.Default.WindowPlacement;
+                // Nothing saved yet (first start): the all-zero default would hide the window (SW_HIDE).
+                if (placement.showCmd == 0) return;
                 // SetWindowPlacement requires length to be the structure size, so it is set here
                 // rather than taken from the stored value.
                 placement.length = Marshal.SizeOf(typeof(WINDOWPLACEMENT));
