@@ -143,8 +143,8 @@ namespace Telerik.Windows.Controls
         /// <summary>
         /// Fills the pane groups, in order, with the panes of a saved layout. A pane whose
         /// SerializationTag is already in the docking is moved there; the others are created.
-        /// Panes of the docking that the layout does not name are removed, and so are groups the
-        /// docking lacks.
+        /// Panes of the docking that the layout does not name are removed. Groups the docking
+        /// lacks are created in a new split container.
         /// </summary>
         public void LoadLayout(Stream source)
         {
@@ -159,9 +159,17 @@ namespace Telerik.Windows.Controls
             }
 
             List<RadPaneGroup> groups = Groups.ToList();
+            RadSplitContainer newContainer = null;
             int groupIndex = 0;
-            foreach (XElement groupElement in root.Descendants("RadPaneGroup").Take(groups.Count))
+            foreach (XElement groupElement in root.Descendants("RadPaneGroup"))
             {
+                if (groupIndex == groups.Count)
+                {
+                    if (newContainer == null)
+                        Items.Add(newContainer = new RadSplitContainer());
+                    groups.Add(new RadPaneGroup());
+                    newContainer.Items.Add(groups[groupIndex]);
+                }
                 RadPaneGroup group = groups[groupIndex++];
 
                 foreach (XElement paneElement in groupElement.Descendants().Where(element => element.Name.LocalName.EndsWith("Pane")))
