@@ -5,14 +5,14 @@ using DalneTec.SST.Common;
 namespace DalneTec.SST.PresentationLayer
 {
     /// <summary>
-    /// Turns the position chosen in the operational mode combo back into the mode name; the combo
-    /// lists the DeviceServerModeType values in their order (Master, Slave).
+    /// Turns a mode name into its position in the operational mode combo, and the position chosen
+    /// back into the name; the combo lists the DeviceServerModeType values in their order (Master, Slave).
     /// </summary>
     public class OperationalModeToSelectedIndexConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            throw new NotImplementedException();
+            return (int)(DeviceServerModeType)Enum.Parse(typeof(DeviceServerModeType), value.ToString());
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

@@ -5,14 +5,19 @@ using DalneTec.SST.PresentationLayer.Resources;
 namespace DalneTec.SST.PresentationLayer
 {
     /// <summary>
-    /// Turns a device type label chosen in the type combo back into the stored device type name;
-    /// the inverse of the labels given by AvailableDeviceTypesConverter.
+    /// Turns a stored device type name into the label AvailableDeviceTypesConverter shows for it,
+    /// and a label chosen in the type combo back into the name.
     /// </summary>
     public class SelectedDeviceTypeConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            throw new NotImplementedException();
+            if (value != null && value.ToString() == "SSTCamera")
+                return SolutionRunTimeStrings.Camera;
+            else if (value != null && value.ToString() == "System5")
+                return "Spot";
+            else
+                return value;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
