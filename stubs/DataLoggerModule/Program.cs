@@ -26,9 +26,11 @@ namespace DataLoggerModule
             }
             systemStateServer.NotifyInitializationCompletion("DataLoggerModule");
             systemStateServer.WaitOnClientUninitializationStartEvent();
-            host.Stop();
             systemStateServer.NotifyUninitializationCompletion("DataLoggerModule");
             systemStateServer.Uninitialize();
+            // Ending the process closes the host. Under Mono, stopping it with Abort can make a
+            // listener thread throw and end the process with an error.
+            Environment.Exit(0);
         }
     }
 }

@@ -26,9 +26,11 @@ namespace TagServerModule
             }
             systemStateServer.NotifyInitializationCompletion("TagServerModule");
             systemStateServer.WaitOnClientUninitializationStartEvent();
-            host.Stop();
             systemStateServer.NotifyUninitializationCompletion("TagServerModule");
             systemStateServer.Uninitialize();
+            // Ending the process closes the host. Under Mono, stopping it with Abort can make a
+            // listener thread throw and end the process with an error.
+            Environment.Exit(0);
         }
     }
 }
