@@ -121,6 +121,21 @@ namespace DalneTec.SST.Tests
         }
 
         [Fact]
+        public void ShutdownSentBeforeTheModuleWaitsStillReleasesIt()
+        {
+            RunServer();
+            SystemStateServerCallbackBroker module = StartModule("Early");
+            Assert.True(BrokerWaitReturns(Timeout));
+            Thread shutdown = StartThread(() => _broker.UninitializeClients(Timeout));
+            // Let the shutdown callback reach the module before it waits.
+            Thread.Sleep(1000);
+
+            Assert.True(StartThread(module.WaitOnClientUninitializationStartEvent).Join(Timeout));
+            module.NotifyUninitializationCompletion("Early");
+            Assert.True(shutdown.Join(Timeout));
+        }
+
+        [Fact]
         public void ShutdownDoesNotHangOnAModuleThatDoesNotAnswer()
         {
             RunServer();

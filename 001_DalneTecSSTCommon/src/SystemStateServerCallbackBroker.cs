@@ -96,12 +96,11 @@ namespace DalneTec.SST.Common
         }
 
         /// <summary>
-        /// Reset drops any earlier signal, so only a shutdown request that arrives after this call
-        /// releases the wait.
+        /// A shutdown request that arrived before this call is kept by the event, so it releases
+        /// the wait at once.
         /// </summary>
         public void WaitOnClientUninitializationStartEvent()
         {
-            _systemStateServerCallback._clientUninitializationStartEvent.Reset();
             _systemStateServerCallback._clientUninitializationStartEvent.WaitOne();
         }
     }
