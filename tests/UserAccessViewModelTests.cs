@@ -149,7 +149,12 @@ namespace DalneTec.SST.Tests
             viewModel.UpdateUserNewPassword = viewModel.UpdateUserNewConfirmPassword = "new";
             Assert.False(viewModel.UpdateExistingUser());
             Assert.Equal("Operator", StoredUser("Jane").UserLevel);
+            // A refused edit is taken back, so a later save does not store it.
+            Assert.Equal("Operator", jane.UserLevel);
+            viewModel.RemoveSelectedUserAsAutoLoginUser();
+            Assert.Equal("Operator", StoredUser("Jane").UserLevel);
 
+            jane.UserLevel = "Supervisor";
             viewModel.UpdateUserOldPassword = "jane";
             Assert.True(viewModel.UpdateExistingUser());
             Assert.Equal("Supervisor", StoredUser("Jane").UserLevel);

@@ -122,7 +122,8 @@ namespace DalneTec.SST.PresentationLayer
             try
             {
                 // IPAddress.Parse throws on a malformed address, which sends control to the catch
-                // below, so nothing is saved or closed for an invalid entry.
+                // below, so nothing is saved or closed for an invalid entry; a failed save shows
+                // its own error there.
                 IPAddress ip = IPAddress.Parse(DeviceIPAddress);
                 //Save configuration - pick address and mode and save to xml file
                
@@ -159,7 +160,7 @@ namespace DalneTec.SST.PresentationLayer
                
 
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
                 DialogParameters param = new DialogParameters()
                 {
@@ -167,7 +168,7 @@ namespace DalneTec.SST.PresentationLayer
                     OkButtonContent = SolutionRunTimeStrings.Ok,
                     DialogStartupLocation = WindowStartupLocation.CenterOwner,
                     Owner = this,
-                    Content = SolutionRunTimeStrings.InvalidIPAddress + "\n\n" + SolutionRunTimeStrings.PleaseTryAgain
+                    Content = (ex is System.FormatException ? SolutionRunTimeStrings.InvalidIPAddress : ex.Message) + "\n\n" + SolutionRunTimeStrings.PleaseTryAgain
                 };
                 RadWindow.Alert(param);
             }

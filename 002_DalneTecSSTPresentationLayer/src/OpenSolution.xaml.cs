@@ -29,7 +29,7 @@ namespace DalneTec.SST.PresentationLayer
             dialog.DefaultExt = ".cfg";
             dialog.InitialDirectory = @"C:\SoftwareSolutionToolkit";
 
-            if (dialog.CheckPathExists)
+            if (System.IO.Directory.Exists(dialog.InitialDirectory))
             {
                 dialog.InitialDirectory = @"C:\SoftwareSolutionToolkit";
             }

@@ -1721,6 +1721,10 @@ namespace DalneTec.SST.PresentationLayer
                 SystemLoggingVisibleConfiguration = new SystemLoggingConfigurationType();
                 SystemLoggingVisibleConfiguration = SystemLoggingConfigurationType.LoadFromFile(DataConfigurationPath);
             }
+            else if (SystemLoggingVisibleConfiguration == null)
+            {
+                SystemLoggingVisibleConfiguration = new SystemLoggingConfigurationType();
+            }
         }
 
         private void SaveSystemLoggingConfigurationToXml()
@@ -1742,7 +1746,8 @@ namespace DalneTec.SST.PresentationLayer
             {
                 if (ConnectedDeviceInfoList != null && this.RuntimeEditingConfiguration != null)
                 {
-                    this.TagsForBinding = new ObservableCollection<TagConfiguration>();
+                    // Filled apart and then set, so two updates in a row never fill one collection.
+                    ObservableCollection<TagConfiguration> tagsForBinding = new ObservableCollection<TagConfiguration>();
                     foreach (DeviceInformation deviceInfo in ConnectedDeviceInfoList)
                     {
                         DeviceTypeType type = this.RuntimeEditingConfiguration.AvailableDeviceTypes.FirstOrDefault(deviceType => deviceType.Name == deviceInfo.Type);
@@ -1753,11 +1758,12 @@ namespace DalneTec.SST.PresentationLayer
                             {
                                 TagConfiguration tagConfig = EntityBase<TagConfiguration>.LoadFromFile(tagsFilePath);
                                 tagConfig.DeviceName = deviceInfo.Name;
-                                this.TagsForBinding.Add(tagConfig);
+                                tagsForBinding.Add(tagConfig);
                             }
                         }
                     }
-                    this.FilteredTagsForBinding = TagsForBinding;                    
+                    this.TagsForBinding = tagsForBinding;
+                    this.FilteredTagsForBinding = tagsForBinding;
                 }
             });
 
@@ -1999,7 +2005,11 @@ namespace DalneTec.SST.PresentationLayer
             }
 
             System.Threading.Thread.Sleep(300);
-            psExecProcess.Kill();
+            if (!psExecProcess.HasExited)
+            {
+                psExecProcess.Kill();
+            }
+            psExecProcess.Dispose();
         }
 
         /// <summary>

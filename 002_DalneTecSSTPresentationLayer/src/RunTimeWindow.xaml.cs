@@ -63,6 +63,10 @@ namespace DalneTec.SST.PresentationLayer
         /// </summary>
         private Dictionary<string, int> _registeredTags = new Dictionary<string, int>();
         /// <summary>
+        /// The tag names each bound control registered.
+        /// </summary>
+        private Dictionary<UIElement, List<string>> _controlTags = new Dictionary<UIElement, List<string>>();
+        /// <summary>
         /// Device prefix of the last bound device control, used to build the load and save
         /// configuration tag names.
         /// </summary>
@@ -429,7 +433,7 @@ namespace DalneTec.SST.PresentationLayer
                 // AddNewView's next number is 10. A non-canvas root adds nothing.
                 if (window.WindowType != "SystemArea")
                 {
-                    var xamlObject = XamlReader.Load(XmlReader.Create(new StringReader(window.UiDefinition)));
+                    var xamlObject = XamlReader.Load(XmlReader.Create(new StringReader(TrimXAML(window.UiDefinition))));
                     if (xamlObject is Canvas)
                     {
                         _viewModel.NextControlNumber += (xamlObject as Canvas).Children.Count;
@@ -720,8 +724,8 @@ namespace DalneTec.SST.PresentationLayer
                         }
                     }
 
-                    // A Canvas.Left below 300 docks left, and one between 300 and 500 is centred.
-                    // Above 500, the item goes to the right-hand group, which is added after the
+                    // A Canvas.Left below 300 docks left, and one from 300 up to 500 is centred.
+                    // From 500 on, the item goes to the right-hand group, which is added after the
                     // loop.
                     if (posY < 300)
                     {
@@ -730,13 +734,13 @@ namespace DalneTec.SST.PresentationLayer
                         statusBarItemAdded.HorizontalContentAlignment = HorizontalAlignment.Left;
                         StatusBarPanel.Items.Add(statusBarItemAdded);
                     }
-                    else if (posY > 300 && posY < 500)
+                    else if (posY >= 300 && posY < 500)
                     {
                         statusBarItemAdded.HorizontalAlignment = HorizontalAlignment.Center;
                         statusBarItemAdded.HorizontalContentAlignment = HorizontalAlignment.Center;                        
                         StatusBarPanel.Items.Add(statusBarItemAdded);
                     }
-                    else if (posY > 500)
+                    else if (posY >= 500)
                     {
                         rightAlignedItems.Add(statusBarItemAdded);
                     }
@@ -1453,9 +1457,18 @@ namespace DalneTec.SST.PresentationLayer
         /// </summary>
         /// <param name="tagName">Name of the tag.</param>
         /// <returns></returns>
-        private string RegisterForTag(string tagName)
+        private string RegisterForTag(string tagName, UIElement control = null)
         {
             string ret;
+            // A control's registrations are kept, so that unloading it releases only those.
+            if (control != null)
+            {
+                if (!_controlTags.ContainsKey(control))
+                {
+                    _controlTags.Add(control, new List<string>());
+                }
+                _controlTags[control].Add(tagName);
+            }
             // Registrations are counted per tag. The first one subscribes with the observer, and
             // later ones only read the current value. Two controls on the same tag leave a count
             // of 2, and the subscription stays until both have unregistered.
@@ -1491,6 +1504,23 @@ namespace DalneTec.SST.PresentationLayer
                     _tagObserver.UnRegisterForTag(tagName);
                     _registeredTags.Remove(tagName);
                 }
+            }
+        }
+
+        /// <summary>
+        /// UnRegisters the tags that the control registered.
+        /// </summary>
+        /// <param name="control">The control.</param>
+        private void UnRegisterControlTags(UIElement control)
+        {
+            List<string> controlTags;
+            if (control != null && _controlTags.TryGetValue(control, out controlTags))
+            {
+                foreach (string tagName in controlTags)
+                {
+                    UnRegisterForTag(tagName);
+                }
+                _controlTags.Remove(control);
             }
         }
 
@@ -1587,7 +1617,7 @@ namespace DalneTec.SST.PresentationLayer
                                 if (_bTagObserverInitialised)
                                 {
                                     string tagId = _deviceId + '_' + tag.Id;
-                                    string tagValue = RegisterForTag(tagId);
+                                    string tagValue = RegisterForTag(tagId, element);
                                     tagValues.Add(tagId, tagValue);
                                 }
                             }
@@ -1634,7 +1664,7 @@ namespace DalneTec.SST.PresentationLayer
                             if (CameraType == "CommonCamera")
                             {
                                 string tagId = _deviceId + '_' + "CameraType";
-                                string cameraTypeSDK = RegisterForTag(tagId);
+                                string cameraTypeSDK = RegisterForTag(tagId, element);
                                 type.GetProperty("CameraTypeSDK").SetValue(uiElement, cameraTypeSDK, null);
                             }
 
@@ -1660,7 +1690,7 @@ namespace DalneTec.SST.PresentationLayer
                                     string tagValue = "0";                                   
                                     if (controlDevice.Contains(tagId))
                                     {
-                                        tagValue=RegisterForTag(tagId);
+                                        tagValue=RegisterForTag(tagId, element);
                                     }else
                                     {
                                         tagValue = _tagObserver.ReadTagValue(tagId);
@@ -1712,7 +1742,7 @@ namespace DalneTec.SST.PresentationLayer
                                 if (_bTagObserverInitialised)
                                 {
                                     string tagId = _deviceId + '_' + tag.Id;
-                                    string tagValue = RegisterForTag(tagId);
+                                    string tagValue = RegisterForTag(tagId, element);
                                     tagValues.Add(tagId, tagValue);
                                 }
                             }
@@ -1755,7 +1785,7 @@ namespace DalneTec.SST.PresentationLayer
                         {
                             if (_bTagObserverInitialised)
                             {
-                                string tagValue = RegisterForTag(tag.TagName);
+                                string tagValue = RegisterForTag(tag.TagName, element);
                                 tagValues.Add(tag.TagName, tagValue);
                             }
                         }
@@ -1780,7 +1810,7 @@ namespace DalneTec.SST.PresentationLayer
                         {
                             if (_bTagObserverInitialised)
                             {
-                                string tagValue = RegisterForTag(tag.TagName);
+                                string tagValue = RegisterForTag(tag.TagName, element);
                                 tagValues.Add(tag.TagName, tagValue);
                             }
                         }
@@ -1805,7 +1835,7 @@ namespace DalneTec.SST.PresentationLayer
                         {
                             if (_bTagObserverInitialised)
                             {
-                                string tagValue = RegisterForTag(tag.TagName);
+                                string tagValue = RegisterForTag(tag.TagName, element);
                                 tagValues.Add(tag.TagName, tagValue);
                             }
                         }
@@ -1881,7 +1911,7 @@ namespace DalneTec.SST.PresentationLayer
                             {
                                 // BindControl finds the property on the type named in the binding
                                 // entry, not on the element's own type.
-                                string tagValue = RegisterForTag(tagBinding.TagName);
+                                string tagValue = RegisterForTag(tagBinding.TagName, element);
                                 BindControl(element, bindingInfo.UIControl.Type, bindingInfo.UIControl.Field, tagValue);
                             }
                         }
@@ -2895,36 +2925,9 @@ namespace DalneTec.SST.PresentationLayer
                         // reopened view with the same control names gets its last state back.
                         GetPersistenceSettingsFromControl(item as FrameworkElement);
 
-                        PropertyInfo itemInfo = null;
-                        // Multi-bind controls release each TagName in TagBindings, and single-bind
-                        // controls release their TagBinding. Counts are decremented, not cleared,
-                        // so tags shared with other views stay live.
-                        itemInfo = item.GetType().GetProperty("TagBindings");
-                        if (itemInfo != null)
-                        {
-                            Object tagInfoObject = itemInfo.GetValue(item, null);
-                            if (tagInfoObject != null)
-                            {
-                                if (tagInfoObject is ObservableCollection<TagType>)
-                                {
-                                    foreach (TagType element in (tagInfoObject as ObservableCollection<TagType>))
-                                    {
-                                        if (element.TagName != null && _bTagObserverInitialised)
-                                        {
-                                            UnRegisterForTag(element.TagName);
-                                        }
-                                    }
-                                }
-                            }
-                        }
-                        else
-                        {
-                            TagType tagBinding = (TagType)type.GetProperty("TagBinding").GetValue(item, null);
-                            if (tagBinding != null && _bTagObserverInitialised)
-                            {
-                                UnRegisterForTag(tagBinding.TagName);
-                            }
-                        }
+                        // Each control releases the tags it registered when it was bound. Counts
+                        // are decremented, not cleared, so tags shared with other views stay live.
+                        UnRegisterControlTags(item as UIElement);
                     }
                 }
                 else
@@ -2942,33 +2945,7 @@ namespace DalneTec.SST.PresentationLayer
                             _controlPropertyMap.Remove(item as UIElement);
                             GetPersistenceSettingsFromControl(item as FrameworkElement);
 
-                            PropertyInfo itemInfo = null;
-                            itemInfo = item.GetType().GetProperty("TagBindings");
-                            if (itemInfo != null)
-                            {
-                                Object tagInfoObject = itemInfo.GetValue(item, null);
-                                if (tagInfoObject != null)
-                                {
-                                    if (tagInfoObject is ObservableCollection<TagType>)
-                                    {
-                                        foreach (TagType element in (tagInfoObject as ObservableCollection<TagType>))
-                                        {
-                                            if (element.TagName != null && _bTagObserverInitialised)
-                                            {
-                                                UnRegisterForTag(element.TagName);
-                                            }
-                                        }
-                                    }
-                                }
-                            }
-                            else
-                            {
-                                TagType tagBinding = (TagType)type.GetProperty("TagBinding").GetValue(item, null);
-                                if (tagBinding != null && _bTagObserverInitialised)
-                                {
-                                    UnRegisterForTag(tagBinding.TagName);
-                                }
-                            }
+                            UnRegisterControlTags(item as UIElement);
                         }
                     }
                 }
@@ -3114,16 +3091,18 @@ namespace DalneTec.SST.PresentationLayer
         /// <param name="path">The path.</param>
         private void LoadDockingLayout(string path)
         {
-            
+            Dictionary<string, Grid> grids = new Dictionary<string, Grid>();
+            // Each pane's group is kept, so that a file that cannot be loaded puts the panes back.
+            Dictionary<RadPane, RadPaneGroup> paneGroups = new Dictionary<RadPane, RadPaneGroup>();
             try
             {
-                Dictionary<string, Grid> grids = new Dictionary<string, Grid>();
                 // Live pane contents are kept by title, so the new layout reuses the existing
                 // controls and their tag registrations instead of rebuilding them. Two panes with
                 // the same title make Add throw, which ends in the error dialog.
                 List<RadPane> panes = Docking.Panes.ToList();
                 foreach (RadPane pane in panes)
                 {
+                    paneGroups.Add(pane, pane.Parent as RadPaneGroup);
                     pane.RemoveFromParent();
                     grids.Add(pane.Title.ToString(), pane.Content as Grid);
                     // Content is cleared so the Grid has no parent when it is given to a pane of
@@ -3224,6 +3203,19 @@ namespace DalneTec.SST.PresentationLayer
             }
             catch (Exception)
             {
+                // Panes the failed load left out go back into their groups with their content.
+                foreach (KeyValuePair<RadPane, RadPaneGroup> paneGroup in paneGroups)
+                {
+                    RadPane pane = paneGroup.Key;
+                    if (pane.Parent == null && paneGroup.Value != null)
+                    {
+                        if (pane.Content == null && grids.ContainsKey(pane.Title.ToString()) && grids[pane.Title.ToString()].Parent == null)
+                        {
+                            pane.Content = grids[pane.Title.ToString()];
+                        }
+                        paneGroup.Value.Items.Add(pane);
+                    }
+                }
                 RadWindow.Alert(new DialogParameters()
                 {
                     Header = SolutionRunTimeStrings.Error,

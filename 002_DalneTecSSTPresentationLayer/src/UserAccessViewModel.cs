@@ -428,6 +428,7 @@ namespace DalneTec.SST.PresentationLayer
             if (string.IsNullOrEmpty(SelectedUser.Name))
             {
                 SelectedUser.LoginError = true;
+                RestoreSelectedUser();
                 return false;
             }
 
@@ -435,24 +436,28 @@ namespace DalneTec.SST.PresentationLayer
                 string.IsNullOrEmpty(UpdateUserNewPassword))
             {
                 SelectedUser.LoginError = true;
+                RestoreSelectedUser();
                 return false;
             }
             
             if (UpdateUserOldPassword != SelectedUser.Password)
             {
                 SelectedUser.LoginError = true;
+                RestoreSelectedUser();
                 return false;
             }
             
             if (UpdateUserNewPassword != UpdateUserNewConfirmPassword)
             {
                 SelectedUser.LoginError = true;
+                RestoreSelectedUser();
                 return false;
             }
 
             if (SelectedUser.Name == "SST Guest" || SelectedUser.Name == "LAND")
             {
                 SelectedUser.LoginError = true;
+                RestoreSelectedUser();
                 return false;
             }
 
@@ -472,6 +477,7 @@ namespace DalneTec.SST.PresentationLayer
                     {
                         SelectedUser.Name = userNameQuery.ElementAt(0);
                         SelectedUser.LoginError = true;
+                        RestoreSelectedUser();
                         return false;
                     }
                 }
@@ -489,6 +495,7 @@ namespace DalneTec.SST.PresentationLayer
                 if (selectedUserLevelEnum > loggedInUserLevelEnum)
                 {
                     SelectedUser.LoginError = true;
+                    RestoreSelectedUser();
                     return false;
                 }
             }
@@ -497,6 +504,7 @@ namespace DalneTec.SST.PresentationLayer
                 if (selectedUserLevelEnum >= loggedInUserLevelEnum)
                 {
                     SelectedUser.LoginError = true;
+                    RestoreSelectedUser();
                     return false;
                 }
             }
@@ -554,6 +562,21 @@ namespace DalneTec.SST.PresentationLayer
             UpdateUserNewPassword = string.Empty;
             UpdateUserNewConfirmPassword = string.Empty;
             return true;
+        }
+
+        /// <summary>
+        /// Puts the stored name, level and photo back on the selected user after a refused update,
+        /// so that no later save writes the refused edits.
+        /// </summary>
+        private void RestoreSelectedUser()
+        {
+            UserType storedUser = UserAccessConfiguration.LoadFromFile(_solutionUAMConfigPath).User.FirstOrDefault(user => user.Id == SelectedUser.Id);
+            if (storedUser != null)
+            {
+                SelectedUser.Name = storedUser.Name;
+                SelectedUser.UserLevel = storedUser.UserLevel;
+                SelectedUser.Photo = storedUser.Photo;
+            }
         }
 
         internal bool DeleteSelectedUser()
