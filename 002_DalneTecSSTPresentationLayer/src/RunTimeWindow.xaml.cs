@@ -2915,8 +2915,6 @@ namespace DalneTec.SST.PresentationLayer
                     Canvas canvas = (((sender as Grid).Children[0]) as Viewbox).Child as Canvas;
                     foreach (var item in canvas.Children)
                     {
-                        Type type = item.GetType();
-
                         // The element leaves _controls and the property map first, so later tag
                         // updates no longer reach it.
                         _controls.Remove(item as UIElement);
@@ -2939,8 +2937,6 @@ namespace DalneTec.SST.PresentationLayer
                         Canvas canvas = ((((userPane.Content as Grid).Children[0]) as Viewbox).Child) as Canvas;
                         foreach (var item in canvas.Children)
                         {
-                            Type type = item.GetType();
-
                             _controls.Remove(item as UIElement);
                             _controlPropertyMap.Remove(item as UIElement);
                             GetPersistenceSettingsFromControl(item as FrameworkElement);
