@@ -139,7 +139,7 @@ namespace DalneTec.SST.PresentationLayer
             if (File.Exists(ConfigPath))
             {
                 LanguageConfiguration defaultSystemLanguage = LanguageConfiguration.LoadFromFile(ConfigPath);
-                Boolean flagSelected = true;
+                Boolean noLanguageSelected = true;
                 // The first entry marked IsSelected sets the UI culture; with none selected, en-US
                 // is used. This must happen before Window_Loaded, which picks the language pack by
                 // CurrentUICulture.
@@ -148,11 +148,11 @@ namespace DalneTec.SST.PresentationLayer
                     if (item.IsSelected)
                     {
                         System.Threading.Thread.CurrentThread.CurrentUICulture = CultureInfo.GetCultureInfo(item.Culture);
-                        flagSelected = false;
+                        noLanguageSelected = false;
                         break;
                     }
                 }
-                if (flagSelected)
+                if (noLanguageSelected)
                 {
                     System.Threading.Thread.CurrentThread.CurrentUICulture = CultureInfo.GetCultureInfo("en-US");
                 }
@@ -485,10 +485,10 @@ namespace DalneTec.SST.PresentationLayer
                 ReplaceGenericSSTControlsWithControls(canvas);
 
                 //Set the Size of the Main Window
-                Height = (double)canvas.Height + 10;
+                Height = canvas.Height + 10;
                 // The window is the canvas plus 10 in each direction (height set above): 800 x 600
                 // becomes 810 x 610.
-                Width = (double)canvas.Width + 10;
+                Width = canvas.Width + 10;
 
                 // Without a running observer, the canvas is shown but not bound.
                 if (_bTagObserverInitialised)
@@ -627,28 +627,23 @@ namespace DalneTec.SST.PresentationLayer
             {
                 var item = VisualTreeHelper.GetChild(canvas, i) as FrameworkElement;
                 canvas.Children.Remove(item);
-                canvasChildren.Add((FrameworkElement)item);
+                canvasChildren.Add(item);
             }
 
-            ObservableCollection<FrameworkElement> canvasChildrenOrdered = new ObservableCollection<FrameworkElement>(canvasChildren.OrderBy(FrameworkElement => Canvas.GetLeft(FrameworkElement)));
-            List<FrameworkElement> statusBarItemsUnordered = new List<FrameworkElement>();
+            ObservableCollection<FrameworkElement> canvasChildrenOrdered = new ObservableCollection<FrameworkElement>(canvasChildren.OrderBy(child => Canvas.GetLeft(child)));
             // Items are sorted by Canvas.Left ascending, reversed, then read from the end below,
             // so they are handled from left to right: lefts 10, 400 and 700 come in that order.
-            statusBarItemsUnordered = canvasChildrenOrdered.Reverse().ToList<FrameworkElement>();
+            List<FrameworkElement> statusBarItemsRightToLeft = canvasChildrenOrdered.Reverse().ToList<FrameworkElement>();
 
             ObservableCollection<StatusBarItem> rightAlignedItems = new ObservableCollection<StatusBarItem>();
 
-            for (int i = statusBarItemsUnordered.Count - 1; i >= 0; i--)
+            for (int i = statusBarItemsRightToLeft.Count - 1; i >= 0; i--)
             {
-                var statusBarItem = statusBarItemsUnordered[i];
-                double posX = Canvas.GetTop(statusBarItem);
-                // posY holds Canvas.Left and decides the zone; posX holds Canvas.Top.
-                double posY = Canvas.GetLeft(statusBarItem);
-                string type = statusBarItem.Name;
-                double width = statusBarItem.Width;
-                double height = statusBarItem.Height;
+                var statusBarItem = statusBarItemsRightToLeft[i];
+                double top = Canvas.GetTop(statusBarItem);
+                double left = Canvas.GetLeft(statusBarItem);
 
-                if (posX > 0 || posX  < 25)
+                if (top > 0 || top  < 25)
                 {
                     StatusBarItem statusBarItemAdded = new StatusBarItem();
                     statusBarItemAdded.Margin = new Thickness(0, -4, 0, 0);
@@ -727,20 +722,20 @@ namespace DalneTec.SST.PresentationLayer
                     // A Canvas.Left below 300 docks left, and one from 300 up to 500 is centred.
                     // From 500 on, the item goes to the right-hand group, which is added after the
                     // loop.
-                    if (posY < 300)
+                    if (left < 300)
                     {
                         DockPanel.SetDock(statusBarItemAdded, Dock.Left);
                         statusBarItemAdded.HorizontalAlignment = HorizontalAlignment.Left;
                         statusBarItemAdded.HorizontalContentAlignment = HorizontalAlignment.Left;
                         StatusBarPanel.Items.Add(statusBarItemAdded);
                     }
-                    else if (posY >= 300 && posY < 500)
+                    else if (left >= 300 && left < 500)
                     {
                         statusBarItemAdded.HorizontalAlignment = HorizontalAlignment.Center;
                         statusBarItemAdded.HorizontalContentAlignment = HorizontalAlignment.Center;                        
                         StatusBarPanel.Items.Add(statusBarItemAdded);
                     }
-                    else if (posY >= 500)
+                    else if (left >= 500)
                     {
                         rightAlignedItems.Add(statusBarItemAdded);
                     }
@@ -913,8 +908,7 @@ namespace DalneTec.SST.PresentationLayer
         {
             Type type = _viewModel.UiControls["DisplayControl"];
 
-            FrameworkElement frameworkElements = element;
-            if (frameworkElements.ToString().Contains("DisplayControl"))
+            if (element.ToString().Contains("DisplayControl"))
             {
                 Object instance = Activator.CreateInstance(type);
                 Canvas parentCanvas = element.Parent as Canvas;
@@ -926,19 +920,19 @@ namespace DalneTec.SST.PresentationLayer
                 Canvas.SetTop(instance as UIElement, positionTop);
 
                 PropertyInfo controlName = type.GetProperty("Name");
-                string name = controlName.GetValue(frameworkElements, null) as string;
+                string name = controlName.GetValue(element, null) as string;
                 instance.GetType().GetProperty("Name").SetValue(instance, name, null);
 
                 PropertyInfo controlTagbinding = type.GetProperty("TagBinding");
-                TagType tagBinding = controlTagbinding.GetValue(frameworkElements, null) as TagType;
+                TagType tagBinding = controlTagbinding.GetValue(element, null) as TagType;
                 instance.GetType().GetProperty("TagBinding").SetValue(instance, tagBinding, null);
 
                 PropertyInfo controlWidth = type.GetProperty("Width");
-                double width = (double)controlWidth.GetValue(frameworkElements, null);
+                double width = (double)controlWidth.GetValue(element, null);
                 instance.GetType().GetProperty("Width").SetValue(instance, width, null);
 
                 PropertyInfo controlHeight = type.GetProperty("Height");
-                double height = (double)controlHeight.GetValue(frameworkElements, null);
+                double height = (double)controlHeight.GetValue(element, null);
                 instance.GetType().GetProperty("Height").SetValue(instance, height, null);
             }
         }
@@ -952,20 +946,20 @@ namespace DalneTec.SST.PresentationLayer
             int count = VisualTreeHelper.GetChildrenCount(canvas);
             for (int i = count - 1; i >= 0; i--)
             {
-                var frameworkElements = VisualTreeHelper.GetChild(canvas, i) as FrameworkElement;
+                var element = VisualTreeHelper.GetChild(canvas, i) as FrameworkElement;
                 // Designer StackPanels stand for DisplayControl instances and keep their TagType
                 // in Tag. Each is replaced by the DisplayControl plugin with the same name, size,
                 // binding and position. Any type whose ToString contains StackPanel matches.
-                if (frameworkElements.ToString().Contains("StackPanel"))
+                if (element.ToString().Contains("StackPanel"))
                 {
-                    var top = Canvas.GetTop(frameworkElements);
-                    var left = Canvas.GetLeft(frameworkElements);
-                    TagType tagBinding = (frameworkElements as StackPanel).Tag as TagType;
-                    string id = (frameworkElements as StackPanel).Name;
-                    double width = (frameworkElements as StackPanel).Width;
-                    double height = (frameworkElements as StackPanel).Height;
+                    var top = Canvas.GetTop(element);
+                    var left = Canvas.GetLeft(element);
+                    TagType tagBinding = (element as StackPanel).Tag as TagType;
+                    string id = (element as StackPanel).Name;
+                    double width = (element as StackPanel).Width;
+                    double height = (element as StackPanel).Height;
 
-                    ((Canvas)canvas).Children.Remove(frameworkElements);
+                    canvas.Children.Remove(element);
                     Type type = _viewModel.UiControls["DisplayControl"];
                     // The DisplayControl plugin is looked up only when a StackPanel is found, so
                     // canvases without one do not need it.
@@ -976,7 +970,7 @@ namespace DalneTec.SST.PresentationLayer
                     instance.GetType().GetProperty("Height").SetValue(instance, height, null);
                     instance.GetType().GetProperty("TagBinding").SetValue(instance, tagBinding, null);
 
-                    ((Canvas)canvas).Children.Add(instance as UIElement);
+                    canvas.Children.Add(instance as UIElement);
                     // Replacements are appended to Children, so they now draw above the canvas's
                     // other elements.
                     Canvas.SetTop(instance as UIElement, top);
@@ -1022,11 +1016,11 @@ namespace DalneTec.SST.PresentationLayer
                         //Remove the Control
                         canvas.Children.Remove(frameworkElement);
                         //Add the Generic Control Conversion
-                        var wLConverterType = frameworkElement.GetType();
+                        var controlType = frameworkElement.GetType();
                         // ConvertToGenericSSTControl is an instance method of the plugin type and
                         // must return an SSTGenericControl. Only the position is carried over
                         // here.
-                        var replacementControl = wLConverterType.GetMethod("ConvertToGenericSSTControl").Invoke(frameworkElement, null) as UIControlPlugins.SSTGenericControl;
+                        var replacementControl = controlType.GetMethod("ConvertToGenericSSTControl").Invoke(frameworkElement, null) as UIControlPlugins.SSTGenericControl;
                         //Add the Control
                         canvas.Children.Add(replacementControl);
                         //Set Properties
@@ -1056,10 +1050,10 @@ namespace DalneTec.SST.PresentationLayer
                     var top = Canvas.GetTop(frameworkElement);
                     var left = Canvas.GetLeft(frameworkElement);
                     //Add the Generic Control Conversion
-                    var wLConverterType = (frameworkElement as SSTGenericControl).ControlType;
+                    var controlType = (frameworkElement as SSTGenericControl).ControlType;
                     // ConvertFromGenericSSTControl is invoked without an instance, so it must be
                     // static on the type named by ControlType.
-                    var replacementControl = wLConverterType.GetMethod("ConvertFromGenericSSTControl").Invoke(null, new Object[] { frameworkElement });
+                    var replacementControl = controlType.GetMethod("ConvertFromGenericSSTControl").Invoke(null, new Object[] { frameworkElement });
                     //Remove the Control
                     canvas.Children.Remove(frameworkElement);
                     //Add the Control
@@ -1227,8 +1221,7 @@ namespace DalneTec.SST.PresentationLayer
             foreach (EventHandlerInfoControl eventHandlerInfoControl in _viewModel.EventInfo.Control)
             {
                 Type type = element.GetType();
-                UIElement uiElement = element;
-                string controlName = ((string)type.GetProperty("Name").GetValue(uiElement, null));
+                string controlName = ((string)type.GetProperty("Name").GetValue(element, null));
 
                 if (controlName == eventHandlerInfoControl.ControlId)
                 {
@@ -1675,7 +1668,7 @@ namespace DalneTec.SST.PresentationLayer
                             // Collects every tagId named in the control's settings categories.
                             // Only those tags are registered and pushed live; the rest are read
                             // once below.
-                            var controlDevice = controlSettings.ControlSettingsCategory.SelectMany(p => p.ControlSetting.Select(c=> c.tagId.ToString())).ToArray();
+                            var settingsTagIds = controlSettings.ControlSettingsCategory.SelectMany(p => p.ControlSetting.Select(c=> c.tagId.ToString())).ToArray();
 
                             Dictionary<string, string> tagValues = new Dictionary<string, string>();
 
@@ -1688,7 +1681,7 @@ namespace DalneTec.SST.PresentationLayer
                                 {
                                     string tagId = _deviceId + '_' + tag.Id;
                                     string tagValue = "0";                                   
-                                    if (controlDevice.Contains(tagId))
+                                    if (settingsTagIds.Contains(tagId))
                                     {
                                         tagValue=RegisterForTag(tagId, element);
                                     }else
@@ -1931,10 +1924,10 @@ namespace DalneTec.SST.PresentationLayer
 
             // Every element in _controls must expose a TagBinding property with a non-null value,
             // because this filter reads it from all of them before checking the type.
-            IEnumerable<UIElement> element = _controls.Where<UIElement>(control => ((TagType)control.GetType().GetProperty("TagBinding").GetValue(control, null)).TagName == Tag);
-            if (element != null)
+            IEnumerable<UIElement> matchingControls = _controls.Where<UIElement>(control => ((TagType)control.GetType().GetProperty("TagBinding").GetValue(control, null)).TagName == Tag);
+            if (matchingControls != null)
             {
-                foreach (UIElement item in element)
+                foreach (UIElement item in matchingControls)
                 {
                     if (item.GetType() == _viewModel.UiControls["TextBox"]
                         )
@@ -1955,10 +1948,10 @@ namespace DalneTec.SST.PresentationLayer
         {
             List<UIElement> elementList = new List<UIElement>();
 
-            IEnumerable<UIElement> element = _controls.Where<UIElement>(control => ((TagType)control.GetType().GetProperty("TagBinding").GetValue(control, null)).TagName == Tag);
-            if (element != null)
+            IEnumerable<UIElement> matchingControls = _controls.Where<UIElement>(control => ((TagType)control.GetType().GetProperty("TagBinding").GetValue(control, null)).TagName == Tag);
+            if (matchingControls != null)
             {
-                foreach (UIElement item in element)
+                foreach (UIElement item in matchingControls)
                 {
                     if (item.GetType() == _viewModel.UiControls["CheckBox"])
                     {
@@ -2091,10 +2084,10 @@ namespace DalneTec.SST.PresentationLayer
         {
             List<UIElement> elementList = new List<UIElement>();
 
-            IEnumerable<UIElement> element = _controls.Where<UIElement>(control => ((TagType)control.GetType().GetProperty("TagBinding").GetValue(control, null)).TagName == Tag);
-            if (element != null)
+            IEnumerable<UIElement> matchingControls = _controls.Where<UIElement>(control => ((TagType)control.GetType().GetProperty("TagBinding").GetValue(control, null)).TagName == Tag);
+            if (matchingControls != null)
             {
-                foreach (UIElement item in element)
+                foreach (UIElement item in matchingControls)
                 {
                     if (item.GetType() == _viewModel.UiControls["Label"])
                     {
@@ -2274,8 +2267,8 @@ namespace DalneTec.SST.PresentationLayer
                         // The control's bound property must be a Dictionary<string, string>. It is
                         // changed in place, adding the id when missing, and the property setter is
                         // not called.
-                        Dictionary<string, string> ucControl = (Dictionary<string, string>)propInfo.GetValue(control, null);
-                        ucControl[id] = value;
+                        Dictionary<string, string> tagValues = (Dictionary<string, string>)propInfo.GetValue(control, null);
+                        tagValues[id] = value;
                         return null;
                     }), value);
                 }
@@ -2320,11 +2313,11 @@ namespace DalneTec.SST.PresentationLayer
                 // Invoked on the calling thread with no dispatcher hop. UpdateTagsValues must do
                 // its own marshalling if updates arrive off the UI thread; the same holds for the
                 // other UpdateTagsValues setters below. A type without the method is skipped.
-                MethodInfo updateTagsValuesEvent = type.GetMethod("UpdateTagsValues");
-                if (updateTagsValuesEvent != null)
+                MethodInfo updateTagsValuesMethod = type.GetMethod("UpdateTagsValues");
+                if (updateTagsValuesMethod != null)
                 {
                     object[] parameters = new object[] { id, value };
-                    updateTagsValuesEvent.Invoke(control, parameters);
+                    updateTagsValuesMethod.Invoke(control, parameters);
                 }
             }
         }
@@ -2340,11 +2333,11 @@ namespace DalneTec.SST.PresentationLayer
             Type type = control.GetType();
             if (type != null)
             {
-                MethodInfo updateTagsValuesEvent = type.GetMethod("UpdateTagsValues");
-                if (updateTagsValuesEvent != null)
+                MethodInfo updateTagsValuesMethod = type.GetMethod("UpdateTagsValues");
+                if (updateTagsValuesMethod != null)
                 {
                     object[] parameters = new object[] { id, value };
-                    updateTagsValuesEvent.Invoke(control, parameters);
+                    updateTagsValuesMethod.Invoke(control, parameters);
                 }
             }
         }
@@ -2360,11 +2353,11 @@ namespace DalneTec.SST.PresentationLayer
             Type type = control.GetType();
             if (type != null)
             {
-                MethodInfo updateTagsValuesEvent = type.GetMethod("UpdateTagsValues");
-                if (updateTagsValuesEvent != null)
+                MethodInfo updateTagsValuesMethod = type.GetMethod("UpdateTagsValues");
+                if (updateTagsValuesMethod != null)
                 {
                     object[] parameters = new object[] { id, value };
-                    updateTagsValuesEvent.Invoke(control, parameters);
+                    updateTagsValuesMethod.Invoke(control, parameters);
                 }
             }
         }
@@ -2380,11 +2373,11 @@ namespace DalneTec.SST.PresentationLayer
             Type type = control.GetType();
             if (type != null)
             {
-                MethodInfo updateTagsValuesEvent = type.GetMethod("UpdateTagsValues");
-                if (updateTagsValuesEvent != null)
+                MethodInfo updateTagsValuesMethod = type.GetMethod("UpdateTagsValues");
+                if (updateTagsValuesMethod != null)
                 {
                     object[] parameters = new object[] { id, value };
-                    updateTagsValuesEvent.Invoke(control, parameters);
+                    updateTagsValuesMethod.Invoke(control, parameters);
                 }
             }
         }
@@ -2400,11 +2393,11 @@ namespace DalneTec.SST.PresentationLayer
             Type type = control.GetType();
             if (type != null)
             {
-                MethodInfo updateTagsValuesEvent = type.GetMethod("UpdateTagsValues");
-                if (updateTagsValuesEvent != null)
+                MethodInfo updateTagsValuesMethod = type.GetMethod("UpdateTagsValues");
+                if (updateTagsValuesMethod != null)
                 {
                     object[] parameters = new object[] { id, value };
-                    updateTagsValuesEvent.Invoke(control, parameters);
+                    updateTagsValuesMethod.Invoke(control, parameters);
                 }
             }
         }
@@ -2695,9 +2688,9 @@ namespace DalneTec.SST.PresentationLayer
                                 popUpWindow.Owner = this;
                                 popUpWindow.Header = GetlocalizedStringfromSolutionResources(title);
                                 popUpWindow.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner;
-                                popUpWindow.Width = (double)canvas.Width + 10;
-                                popUpWindow.Height = (double)canvas.Height + 10;
-                                popUpWindow.Background = (Brush)canvas.Background;
+                                popUpWindow.Width = canvas.Width + 10;
+                                popUpWindow.Height = canvas.Height + 10;
+                                popUpWindow.Background = canvas.Background;
                                 popUpWindow.Content = grid;
 
                                 popUpWindow.PreviewClosed += PopUpWindow_PreviewClosed;
@@ -2903,16 +2896,16 @@ namespace DalneTec.SST.PresentationLayer
         /// <summary>
         /// Unloads the window.
         /// </summary>
-        /// <param name="sender">The content of the window.</param>
-        private void UnloadWindow(object sender)
+        /// <param name="content">The content of the window.</param>
+        private void UnloadWindow(object content)
         {
             // Deferred with BeginInvoke, so a caller such as NewPane_Closed finishes before the
             // controls are released.
             this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new DispatcherOperationCallback(delegate(object param)
             {
-                if ((((sender as Grid).Children[0]) as Viewbox).Child is Canvas)
+                if ((((content as Grid).Children[0]) as Viewbox).Child is Canvas)
                 {
-                    Canvas canvas = (((sender as Grid).Children[0]) as Viewbox).Child as Canvas;
+                    Canvas canvas = (((content as Grid).Children[0]) as Viewbox).Child as Canvas;
                     foreach (var item in canvas.Children)
                     {
                         // The element leaves _controls and the property map first, so later tag
@@ -2930,7 +2923,7 @@ namespace DalneTec.SST.PresentationLayer
                 }
                 else
                 {
-                    RadDocking docking = (((sender as Grid).Children[0]) as Viewbox).Child as RadDocking;
+                    RadDocking docking = (((content as Grid).Children[0]) as Viewbox).Child as RadDocking;
                     var userPanes = docking.Panes;
                     foreach (var userPane in userPanes)
                     {
@@ -3037,7 +3030,7 @@ namespace DalneTec.SST.PresentationLayer
                 Docking.SaveLayout(stream);
                 stream.Seek(0, SeekOrigin.Begin);
                 StreamReader readStream = new StreamReader(stream);
-                string testString = readStream.ReadToEnd();
+                string layoutXml = readStream.ReadToEnd();
 
                 // Turns translated titles back into resource keys before writing, so the file does
                 // not depend on the current language. LoadDockingLayout applies the forward
@@ -3045,11 +3038,11 @@ namespace DalneTec.SST.PresentationLayer
                 // Title attribute equal to a translated title is rewritten.
                 foreach (var item in _paneTitlesDictionary)
                 {
-                    testString = testString.Replace("Header=\"" + item.Key + "\"", "Header=\"" + item.Value + "\"");
-                    testString = testString.Replace("Title=\"" + item.Key + "\"", "Title=\"" + item.Value + "\"");
+                    layoutXml = layoutXml.Replace("Header=\"" + item.Key + "\"", "Header=\"" + item.Value + "\"");
+                    layoutXml = layoutXml.Replace("Title=\"" + item.Key + "\"", "Title=\"" + item.Value + "\"");
                 }
 
-                File.WriteAllText(path, testString);
+                File.WriteAllText(path, layoutXml);
             }
             catch (Exception)
             {
@@ -3555,12 +3548,12 @@ namespace DalneTec.SST.PresentationLayer
                 Docking.SaveLayout(stream);
                 stream.Seek(0, SeekOrigin.Begin);
                 StreamReader readStream = new StreamReader(stream);
-                string testString = readStream.ReadToEnd();
+                string layoutXml = readStream.ReadToEnd();
 
                 foreach (var item in _paneTitlesDictionary)
                 {
-                    testString = testString.Replace("Header=\"" + item.Key + "\"", "Header=\"" + item.Value + "\"");
-                    testString = testString.Replace("Title=\"" + item.Key + "\"", "Title=\"" + item.Value + "\"");
+                    layoutXml = layoutXml.Replace("Header=\"" + item.Key + "\"", "Header=\"" + item.Value + "\"");
+                    layoutXml = layoutXml.Replace("Title=\"" + item.Key + "\"", "Title=\"" + item.Value + "\"");
                 }
 
                 string dockingConfigPath = Path.Combine("C:\\SoftwareSolutionToolkit", SolutionConfig.SolutionName, "SystemConfiguration", "ApplicationWindowDockingConfiguration.xml");
@@ -3571,13 +3564,13 @@ namespace DalneTec.SST.PresentationLayer
                     dConfigFile = File.ReadAllText(dockingConfigPath);
                     // IsInOpenWindow attributes are removed from both texts before comparing, so a
                     // difference only in them does not trigger the prompt.
-                    string localizedFile = dConfigFile.Replace("IsInOpenWindow=\"True\"", "");
-                    localizedFile = localizedFile.Replace("IsInOpenWindow=\"False\"", "");
+                    string savedLayoutToCompare = dConfigFile.Replace("IsInOpenWindow=\"True\"", "");
+                    savedLayoutToCompare = savedLayoutToCompare.Replace("IsInOpenWindow=\"False\"", "");
 
-                    string localizedTestString = testString.Replace("IsInOpenWindow=\"True\"", "");
-                    localizedTestString = localizedTestString.Replace("IsInOpenWindow=\"False\"", "");
+                    string layoutXmlToCompare = layoutXml.Replace("IsInOpenWindow=\"True\"", "");
+                    layoutXmlToCompare = layoutXmlToCompare.Replace("IsInOpenWindow=\"False\"", "");
 
-                    bool bEqual = localizedTestString.Equals(localizedFile, StringComparison.InvariantCulture);
+                    bool bEqual = layoutXmlToCompare.Equals(savedLayoutToCompare, StringComparison.InvariantCulture);
 
                     if (!bEqual)
                     {
@@ -3600,7 +3593,7 @@ namespace DalneTec.SST.PresentationLayer
 
                         if (isConfirmed)
                         {
-                            File.WriteAllText(dockingConfigPath, testString);
+                            File.WriteAllText(dockingConfigPath, layoutXml);
                         }
                     }
                 }
@@ -3932,8 +3925,8 @@ namespace DalneTec.SST.PresentationLayer
                 UpdatePersistenceSettings(gridUI);
                 SavePersistenceSettingsToXML();
             }
-            UninitializationWindow uc2 = new UninitializationWindow();
-            uc2.ShowDialog();
+            UninitializationWindow uninitializationWindow = new UninitializationWindow();
+            uninitializationWindow.ShowDialog();
             // Saved before Shutdown, while the window handle still exists.
             SaveWindowLocation();
             //The settings file needs to be copied over to the Shared Solutions folder           
@@ -3966,7 +3959,7 @@ namespace DalneTec.SST.PresentationLayer
                 // A placement saved while minimized (SW_SHOWMINIMIZED, 2) is restored as
                 // SW_SHOWNORMAL (1), so the window never reopens minimized. Other show states,
                 // such as maximized, are kept.
-                placement.showCmd = (placement.showCmd == 2 ? 1 : placement.showCmd);
+                placement.showCmd = (placement.showCmd == SW_SHOWMINIMIZED ? SW_SHOWNORMAL : placement.showCmd);
                 IntPtr hwnd = new System.Windows.Interop.WindowInteropHelper(this).Handle;
                 SetWindowPlacement(hwnd, ref placement);
             }
@@ -4231,7 +4224,7 @@ namespace DalneTec.SST.PresentationLayer
         /// <param name="e">The <see cref="Telerik.Windows.RadRoutedEventArgs"/> instance containing the event data.</param>
         private void Docking_PaneStateChange(object sender, Telerik.Windows.RadRoutedEventArgs e)
         {
-            var pane = ((RadRoutedEventArgs)e).OriginalSource as RadDocumentPane;
+            var pane = e.OriginalSource as RadDocumentPane;
             if (pane != null && pane.IsFloating)
             {
                 var window = DockingLogicalTreeHelper.GetParentToolWindow(pane);
@@ -4402,8 +4395,8 @@ namespace DalneTec.SST.PresentationLayer
         /// Removes the new view and its event handler and binding configuration.
         /// </summary>
         /// <param name="title">Title of the view.</param>
-        /// <param name="sender">The content of the view.</param>
-        internal void RemoveNewView(string title, object sender)
+        /// <param name="content">The content of the view.</param>
+        internal void RemoveNewView(string title, object content)
         {
             // Only user-deletable windows with exactly this title are removed; other windows stay
             // in the solution.
@@ -4413,7 +4406,7 @@ namespace DalneTec.SST.PresentationLayer
                 SolutionConfig.SolutionWindows.Remove(windows.ElementAt(0));
                 SolutionConfig.SaveSolutionConfiguration();
 
-                System.Windows.Controls.Canvas canvas = (((sender as Grid).Children[0]) as Viewbox).Child as System.Windows.Controls.Canvas;
+                System.Windows.Controls.Canvas canvas = (((content as Grid).Children[0]) as Viewbox).Child as System.Windows.Controls.Canvas;
                 IEnumerator enumerator = canvas.Children.GetEnumerator();
                 while (enumerator.MoveNext())
                 {
