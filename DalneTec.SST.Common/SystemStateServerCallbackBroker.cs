@@ -53,7 +53,7 @@ namespace DalneTec.SST.Common
             // call back into this client.
             InstanceContext systemStateServerCallbackInstanceContext = new InstanceContext(_systemStateServerCallback);
 
-            string systemStateServerCallbackEndPoint = "net.tcp://127.0.0.1:9871/SSSDataSend";
+            string systemStateServerCallbackEndPoint = Constants.UrlStart + Constants.SystemStateServerIP + Constants.ForwardSlash + Constants.SystemStateServiceEndPoint;
             _tcpFactory = new DuplexChannelFactory<DalneTec.SST.Common.ISystemStateServer>(systemStateServerCallbackInstanceContext, new NetTcpBinding(), new EndpointAddress(systemStateServerCallbackEndPoint));
             _systemStateServerProxy = _tcpFactory.CreateChannel();
             // The first ping opens the channel right away, so a missing service fails Initialize

@@ -88,8 +88,8 @@ namespace DalneTec.SST.PresentationLayer
 
             // Titles are compared case-sensitively here, unlike the case-insensitive name check in
             // the device window.
-            var existingName = DalneTec.SST.Common.Settings.SolutionConfig.SolutionWindows.FirstOrDefault(w => w.Title == this.txtName.Text);
-            if (existingName != null)
+            var existingWindow = DalneTec.SST.Common.Settings.SolutionConfig.SolutionWindows.FirstOrDefault(w => w.Title == this.txtName.Text);
+            if (existingWindow != null)
             {                
                 this.txtErrorStatus.Text = SolutionRunTimeStrings.NameAlreadyExist;
                 return result;
@@ -104,8 +104,8 @@ namespace DalneTec.SST.PresentationLayer
                 }
                 // A device binding stores that device's "IPAddress" tag as the bound tag; this
                 // expects TagsForBinding to hold an entry for the selected device.
-                var tag = this._viewModel.TagsForBinding.FirstOrDefault(d => d.DeviceName == this._viewModel.SelectedDeviceBinding.Name);
-                this._viewModel.BoundTag = tag.Tag.FirstOrDefault(t => t.Id == "IPAddress");
+                var deviceTags = this._viewModel.TagsForBinding.FirstOrDefault(d => d.DeviceName == this._viewModel.SelectedDeviceBinding.Name);
+                this._viewModel.BoundTag = deviceTags.Tag.FirstOrDefault(t => t.Id == "IPAddress");
             }
             else if (this._viewModel.SelectedControlType.Binding == BindingType.Tag)
             {

@@ -70,7 +70,7 @@ namespace DalneTec.SST.PresentationLayer
 
         public bool IsAlreadyRunning()
         {
-            int index=0;
+            int runningInstanceCount=0;
             System.Diagnostics.Process[] arrProcesses = System.Diagnostics.Process.GetProcesses();//get all processes
             foreach (System.Diagnostics.Process pTemp in arrProcesses)
             {
@@ -78,11 +78,11 @@ namespace DalneTec.SST.PresentationLayer
                 {
                     if(!String.IsNullOrEmpty( pTemp.MainWindowTitle))
                         _alreadyRunningSolutionName = pTemp.MainWindowTitle;
-                    index++;
+                    runningInstanceCount++;
                 }
             }
 
-            if (index > 1)
+            if (runningInstanceCount > 1)
                 return true;
             return false;
         }

@@ -54,7 +54,7 @@ namespace DalneTec.SST.PresentationLayer
          
             #region TestWindowControls
 
-            _viewModel = _viewModel = RunTimeViewModel.GetInstance();
+            _viewModel = RunTimeViewModel.GetInstance();
 
             // The configuration is read from a fixed folder under the solution name, and the same
             // path is used again when saving.

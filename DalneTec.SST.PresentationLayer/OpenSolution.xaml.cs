@@ -40,9 +40,9 @@ namespace DalneTec.SST.PresentationLayer
             }
 
             dialog.Filter = "Solution configuration documents (.cfg)|*.cfg";
-            bool? flag = dialog.ShowDialog();
+            bool? result = dialog.ShowDialog();
 
-            if (flag == true)
+            if (result == true)
             {
                 // The chosen path is stored globally before the runtime window is built, so the
                 // runtime reads this file.
@@ -85,19 +85,19 @@ namespace DalneTec.SST.PresentationLayer
 
                 if (psExec != null)
                 {
-                    RegistryKey value = Registry.CurrentUser.OpenSubKey(@"Software\Sysinternals\PsExec", true);
+                    RegistryKey psExecKey = Registry.CurrentUser.OpenSubKey(@"Software\Sysinternals\PsExec", true);
                     // EulaAccepted is written as the string "1" in both the existing-key and
                     // new-key branches.
-                    value.SetValue("EulaAccepted", "1", RegistryValueKind.String);
+                    psExecKey.SetValue("EulaAccepted", "1", RegistryValueKind.String);
                 }
                 else
                 {
-                    RegistryKey work = registry.OpenSubKey("Software", true);
+                    RegistryKey softwareKey = registry.OpenSubKey("Software", true);
                     // The subkey is created under Software and then reopened writable to set the
                     // value, so the key ends up the same whichever branch runs.
-                    work.CreateSubKey(@"Sysinternals\PsExec", RegistryKeyPermissionCheck.ReadWriteSubTree);
-                    RegistryKey value = Registry.CurrentUser.OpenSubKey(@"Software\Sysinternals\PsExec", true);
-                    value.SetValue("EulaAccepted", "1", RegistryValueKind.String);
+                    softwareKey.CreateSubKey(@"Sysinternals\PsExec", RegistryKeyPermissionCheck.ReadWriteSubTree);
+                    RegistryKey psExecKey = Registry.CurrentUser.OpenSubKey(@"Software\Sysinternals\PsExec", true);
+                    psExecKey.SetValue("EulaAccepted", "1", RegistryValueKind.String);
                 }
             }
             else
@@ -105,15 +105,15 @@ namespace DalneTec.SST.PresentationLayer
                 RegistryKey userKey = Registry.CurrentUser.OpenSubKey(@"Software\Sysinternals\PsExec");
                 if (userKey != null)
                 {
-                    RegistryKey value = Registry.CurrentUser.OpenSubKey(@"Software\Sysinternals\PsExec", true);
-                    value.SetValue("EulaAccepted", "1", RegistryValueKind.String);
+                    RegistryKey psExecKey = Registry.CurrentUser.OpenSubKey(@"Software\Sysinternals\PsExec", true);
+                    psExecKey.SetValue("EulaAccepted", "1", RegistryValueKind.String);
                 }
                 else
                 {
-                    RegistryKey work = Registry.CurrentUser.OpenSubKey("Software", true);
-                    work.CreateSubKey(@"Sysinternals\PsExec", RegistryKeyPermissionCheck.ReadWriteSubTree);
-                    RegistryKey value = Registry.CurrentUser.OpenSubKey(@"Software\Sysinternals\PsExec", true);
-                    value.SetValue("EulaAccepted", "1", RegistryValueKind.String);
+                    RegistryKey softwareKey = Registry.CurrentUser.OpenSubKey("Software", true);
+                    softwareKey.CreateSubKey(@"Sysinternals\PsExec", RegistryKeyPermissionCheck.ReadWriteSubTree);
+                    RegistryKey psExecKey = Registry.CurrentUser.OpenSubKey(@"Software\Sysinternals\PsExec", true);
+                    psExecKey.SetValue("EulaAccepted", "1", RegistryValueKind.String);
                 }
             }
         }

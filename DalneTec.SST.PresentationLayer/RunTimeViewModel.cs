@@ -161,7 +161,7 @@ namespace DalneTec.SST.PresentationLayer
         internal int NextControlNumber;
 
         /// <summary>
-        /// Gets or sets the Singleton instance of the modules loaded autorest event.
+        /// Gets or sets the Singleton instance of the modules loaded auto reset event.
         /// </summary>
         private AutoResetEvent _modulesLoadedEvent = new AutoResetEvent(false);
 
@@ -1976,10 +1976,10 @@ namespace DalneTec.SST.PresentationLayer
                 argString += " ";
             }
 
-            string currentework = Assembly.GetExecutingAssembly().Location;
-            currentework = currentework.Substring(0, currentework.Length - 75);
+            string installPath = Assembly.GetExecutingAssembly().Location;
+            installPath = installPath.Substring(0, installPath.Length - 75);
             
-            argString = argString + @"""" + currentework + application.AssemblyName + @"""";
+            argString = argString + @"""" + installPath + application.AssemblyName + @"""";
             argString += " ";
             string solutionConfigPath = Path.Combine(RootDirectory, Settings.SolutionConfig.SolutionName, Settings.SolutionConfig.SolutionName + ".cfg");
             argString += QuoteArgument(solutionConfigPath);

@@ -10,30 +10,30 @@ namespace DalneTec.SST.PresentationLayer
 	{
 		public object Convert( object value, Type targetType, object parameter, CultureInfo culture )
 		{
-			UserLevelEnum selLev;
-			// If parsing fails, selLev keeps the default enum value, whose integer is 0, so only
+			UserLevelEnum selectedLevel;
+			// If parsing fails, selectedLevel keeps the default enum value, Operator, so only
 			// Operator is offered.
-			Enum.TryParse( value as string, out selLev );
+			Enum.TryParse( value as string, out selectedLevel );
 			List<string> items = new List<string>();
 			// Guest is never offered. Each level n from 0 to 3 yields n+1 items, so 2 gives
 			// Operator, Supervisor and PlantEngineer. A negative value yields an empty list.
-			if( ( int ) selLev >= 0 ) items.Add( SolutionRunTimeStrings.UserLevel_Operator );
-			if( ( int ) selLev >= 1 ) items.Add( SolutionRunTimeStrings.UserLevel_Supervisor );
-			if( ( int ) selLev >= 2 ) items.Add( SolutionRunTimeStrings.UserLevel_PlantEngineer );
-			if( ( int ) selLev >= 3 ) items.Add( SolutionRunTimeStrings.UserLevel_Administrator );
+			if( selectedLevel >= UserLevelEnum.Operator ) items.Add( SolutionRunTimeStrings.UserLevel_Operator );
+			if( selectedLevel >= UserLevelEnum.Supervisor ) items.Add( SolutionRunTimeStrings.UserLevel_Supervisor );
+			if( selectedLevel >= UserLevelEnum.PlantEngineer ) items.Add( SolutionRunTimeStrings.UserLevel_PlantEngineer );
+			if( selectedLevel >= UserLevelEnum.Administrator ) items.Add( SolutionRunTimeStrings.UserLevel_Administrator );
 			return items;
 		}
 		public object ConvertBack( object value, Type targetType, object parameter, CultureInfo culture )
 		{
 			string ret = "";
-			var uil = value as string;
+			var localizedLevel = value as string;
 
 			// Guest has no branch, matching the list built above; unknown labels give an empty
 			// string.
-			if( uil == SolutionRunTimeStrings.UserLevel_Operator ) ret = ( "Operator" );
-			else if( uil == SolutionRunTimeStrings.UserLevel_Supervisor ) ret = ( "Supervisor" );
-			else if( uil == SolutionRunTimeStrings.UserLevel_PlantEngineer ) ret = ( "PlantEngineer" );
-			else if( uil == SolutionRunTimeStrings.UserLevel_Administrator ) ret = ( "Administrator" );
+			if( localizedLevel == SolutionRunTimeStrings.UserLevel_Operator ) ret = ( "Operator" );
+			else if( localizedLevel == SolutionRunTimeStrings.UserLevel_Supervisor ) ret = ( "Supervisor" );
+			else if( localizedLevel == SolutionRunTimeStrings.UserLevel_PlantEngineer ) ret = ( "PlantEngineer" );
+			else if( localizedLevel == SolutionRunTimeStrings.UserLevel_Administrator ) ret = ( "Administrator" );
 
 			return ret;
 		}

@@ -534,17 +534,17 @@ namespace DalneTec.SST.PresentationLayer
 
             SelectedUser.Password = UpdateUserNewPassword;
 
-            bool updatedUserWasLoggedIn = false;
+            bool loggedInUserStillListed = false;
             foreach (var user in Users)
             {
                 if (user.Name == _runTimeVM.UserName)
                 {
-                    updatedUserWasLoggedIn = true;
+                    loggedInUserStillListed = true;
                     break;
                 }
             }
 
-            if (!updatedUserWasLoggedIn)
+            if (!loggedInUserStillListed)
             {
                 _runTimeVM.UserName = SelectedUser.Name;
                 _runTimeVM.UserLevel = SelectedUser.UserLevel;

@@ -29,16 +29,16 @@ namespace DalneTec.SST.PresentationLayer
 		public object ConvertBack( object value, Type targetType, object parameter, CultureInfo culture )
 		{
 			string ret = "";
-			var uil = value as string;
+			var localizedLevel = value as string;
 
 			// Compares against the labels of the current resource culture, so only labels produced
 			// under that same culture map back.
-			if( uil == SolutionRunTimeStrings.UserLevel_Guest ) ret = "Guest";
-			else if( uil == SolutionRunTimeStrings.UserLevel_Operator ) ret = "Operator";
-			else if( uil == SolutionRunTimeStrings.UserLevel_Supervisor ) ret = "Supervisor";
-			else if( uil == SolutionRunTimeStrings.UserLevel_PlantEngineer ) ret = "PlantEngineer";
-			else if( uil == SolutionRunTimeStrings.UserLevel_Administrator ) ret = "Administrator";
-			else ret = uil;
+			if( localizedLevel == SolutionRunTimeStrings.UserLevel_Guest ) ret = "Guest";
+			else if( localizedLevel == SolutionRunTimeStrings.UserLevel_Operator ) ret = "Operator";
+			else if( localizedLevel == SolutionRunTimeStrings.UserLevel_Supervisor ) ret = "Supervisor";
+			else if( localizedLevel == SolutionRunTimeStrings.UserLevel_PlantEngineer ) ret = "PlantEngineer";
+			else if( localizedLevel == SolutionRunTimeStrings.UserLevel_Administrator ) ret = "Administrator";
+			else ret = localizedLevel;
 
 			return ret;
 		}
